@@ -1,4 +1,5 @@
 using NAudio.Wave;
+using SDRAllenLibrary;
 using SkySonde_Server.SoftwareDefinedRadio;
 using System;
 using System.Collections.Concurrent;
@@ -339,7 +340,7 @@ namespace SkySonde_Server
             {
                 richTextBoxStatus.Clear();
             }
-            if (isError) richTextBoxStatus.SelectionColor = Color.Red;
+            richTextBoxStatus.SelectionColor = isError ? Color.Red : richTextBoxStatus.ForeColor;
             richTextBoxStatus.AppendText(message);
             richTextBoxStatus.SelectionStart = richTextBoxStatus.Text.Length;
             richTextBoxStatus.ScrollToCaret();
@@ -506,7 +507,7 @@ namespace SkySonde_Server
                         }
                         catch (System.IO.IOException)
                         {
-                            ErrorStatusHandler.ReportStatus("Client removed: " + tcpClient.Client.RemoteEndPoint.ToString());
+                            ErrorStatusHandler.ReportStatus("Client removed: " + tcpClient.Client.RemoteEndPoint);
                             clientListIn.RemoveAt(i);
                             tcpClient.Close();
                         }
@@ -517,7 +518,7 @@ namespace SkySonde_Server
                     }
                     else
                     {
-                        ErrorStatusHandler.ReportStatus("Client disconnected: " + tcpClient.Client.RemoteEndPoint.ToString());
+                        ErrorStatusHandler.ReportStatus("Client disconnected: " + tcpClient.Client.RemoteEndPoint);
                         clientListIn.RemoveAt(i);
                         tcpClient.Close();
                     }
