@@ -54,7 +54,9 @@ namespace SkySonde_Server
             {
                 if (viewerForm == null || viewerForm.IsDisposed)
                 {
+                    // Shown before it is filled, so that the errors take their colour.
                     viewerForm = new ErrorStatusViewerForm();
+                    viewerForm.Show();
                     foreach (KeyValuePair<string, bool> message in messages)
                     {
                         viewerForm.AddMessage(message.Key, message.Value);

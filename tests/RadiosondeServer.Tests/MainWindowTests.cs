@@ -223,6 +223,11 @@ namespace RadiosondeServer.Tests
             {
                 Assert.True(ReadUntil(client1, TestSignals.Hex(IMet54First)));
             }
+
+            // Two wheel notches at once: two increments of 5 kHz.
+            ui.Do(() => UiThread.Raise(Field<NumericUpDown>("fine_tune_2"), "OnMouseWheel", new HandledMouseEventArgs(MouseButtons.None, 0, 0, 0, 240)));
+
+            Assert.Equal("403.500 Mhz", Text("lbl_mhz2"));
         }
 
         [Fact]
@@ -304,7 +309,15 @@ namespace RadiosondeServer.Tests
             Click("errorWindowPopoutToolStripMenuItem");
 
             Form viewer = ui.WaitForForm(form => form is ErrorStatusViewerForm);
-            string listed = ui.Do(() => UiThread.Field<RichTextBox>(viewer, "richTextBoxMessages").Text);
+            ErrorStatusHandler.ReportStatus("status after the window opened");
+            Assert.True(UiThread.WaitUntil(() => ui.Do(() => UiThread.Field<RichTextBox>(viewer, "richTextBoxMessages").Text).Contains("status after the window opened")));
+            string listed = ui.Do(() =>
+            {
+                RichTextBox box = UiThread.Field<RichTextBox>(viewer, "richTextBoxMessages");
+                box.Select(box.Text.IndexOf("error from a receiver thread"), 5);
+                Assert.Equal(Color.Red.ToArgb(), box.SelectionColor.ToArgb());
+                return box.Text;
+            });
             Assert.Contains("status from a receiver thread", listed);
             Assert.Contains("ERROR: error from a receiver thread", listed);
             Assert.Contains("Started SDRplay", listed);
