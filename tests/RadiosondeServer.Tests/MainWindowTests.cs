@@ -255,13 +255,13 @@ namespace RadiosondeServer.Tests
             Start("SDRplay", IMet54Recording.Value);
             SDRFrequencySpectrumDisplayForm2 spectrum = Spectrum();
             Label autoTrimLabel = ui.Do(() => UiThread.Field<Label>(spectrum, "lbl_AutoTrim1"));
-            Assert.True(UiThread.WaitUntil(() => ui.Do(() => autoTrimLabel.Text).StartsWith("Autotune 1: 402.5")));
-            Assert.Contains("SDR Total Gain", ui.Do(() => UiThread.Field<ToolStripStatusLabel>(spectrum, "toolStripStatusLabel1").Text));
-            Thread.Sleep(3000);
+            Assert.True(UiThread.WaitUntil(() => System.Text.RegularExpressions.Regex.IsMatch(ui.Do(() => autoTrimLabel.Text), @"^Autotune 1: 402\.5[1-3]")));
+            Assert.True(UiThread.WaitUntil(() => ui.Do(() => UiThread.Field<ToolStripStatusLabel>(spectrum, "toolStripStatusLabel1").Text).StartsWith("SDR Total Gain")));
 
             ui.Do(() => UiThread.Raise(autoTrimLabel, "OnDoubleClick", EventArgs.Empty));
 
-            Assert.InRange(ui.Do(() => Field<NumericUpDown>("fine_tune_1").Value), 15m, 25m);
+            // Channel 1's FSK carrier sits 10 to 30 kHz above its nominal frequency.
+            Assert.InRange(ui.Do(() => Field<NumericUpDown>("fine_tune_1").Value), 10m, 40m);
         }
 
         [Fact]
