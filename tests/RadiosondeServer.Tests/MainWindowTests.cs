@@ -386,19 +386,16 @@ namespace RadiosondeServer.Tests
             return (SDRFrequencySpectrumDisplayForm2)ui.WaitForForm(form => form is SDRFrequencySpectrumDisplayForm2);
         }
 
-        private ZedGraph.IPointList PlotList(SDRFrequencySpectrumDisplayForm2 spectrum)
+        /// <summary>The points of the spectrum window's curve, read on its thread in one go.</summary>
+        private List<ZedGraph.PointPair> Plot(SDRFrequencySpectrumDisplayForm2 spectrum)
         {
             return ui.Do(() =>
             {
                 ZedGraph.CurveList curves = UiThread.Field<ZedGraph.ZedGraphControl>(spectrum, "zedGraphControlFFT").GraphPane.CurveList;
-                return curves.Count == 0 ? new ZedGraph.PointPairList() : curves[0].Points;
+                if (curves.Count == 0) return new List<ZedGraph.PointPair>();
+                ZedGraph.IPointList points = curves[0].Points;
+                return Enumerable.Range(0, points.Count).Select(i => points[i]).ToList();
             });
-        }
-
-        private List<ZedGraph.PointPair> Plot(SDRFrequencySpectrumDisplayForm2 spectrum)
-        {
-            ZedGraph.IPointList points = PlotList(spectrum);
-            return ui.Do(() => Enumerable.Range(0, points.Count).Select(i => points[i]).ToList());
         }
 
         private double Peak(SDRFrequencySpectrumDisplayForm2 spectrum)
