@@ -187,7 +187,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                 prevDateTime = timeNow;
 
                 zedGraphControlFFT.GraphPane.CurveList.Clear();
-                ZedGraph.LineItem myCurve = zedGraphControlFFT.GraphPane.AddCurve("fft", fftPlotData, Color.Black, SymbolType.None);
+                ZedGraph.LineItem myCurve = zedGraphControlFFT.GraphPane.AddCurve("fft", fftPlotData, Color.Black, SymbolType.Circle);
                 if (this.zoomInCheckBox.Checked)
                 {
                     myCurve.Symbol.IsVisible = true;

@@ -247,6 +247,9 @@ namespace RadiosondeServer.Tests
             Assert.Equal(402.5 + 0.0625, axis.Max, 6);
             // Channel 1's baseband, centred on its frequency: its carrier 20 kHz above.
             Assert.True(UiThread.WaitUntil(() => Plot(spectrum).First().X > 401.4 && Math.Abs(Peak(spectrum) - 402.52) < 0.015));
+            // Zoomed, the curve is drawn as points: symbols of a type that ZedGraph draws.
+            Assert.True(UiThread.WaitUntil(() => ui.Do(() => UiThread.Field<ZedGraph.ZedGraphControl>(spectrum, "zedGraphControlFFT").GraphPane.CurveList[0] is ZedGraph.LineItem curve
+                && curve.Symbol.IsVisible && curve.Symbol.Type != ZedGraph.SymbolType.None)));
         }
 
         [Fact]
