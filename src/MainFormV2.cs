@@ -319,13 +319,14 @@ namespace SkySonde_Server
                 case MainCommandType.SetTrim1:
                     // This reverses frequency_change: trim kHz = (target MHz - (center - 0.5)) *
                     // 1000. With center 400.0000 and target 399.520, the trim is 20.00 kHz.
-                    // Setting Value fires fine_tune_1_ValueChanged, which retunes the receiver.
-                    fine_tune_1.Value = (decimal)((param1 - ((double)numericUpDownFrequencyMHz.Value - 0.5)) * 1000.0);
+                    // Setting Value fires fine_tune_1_ValueChanged, which retunes the receiver. A
+                    // trim past the control's limits is clamped to them.
+                    fine_tune_1.Value = Math.Max(fine_tune_1.Minimum, Math.Min(fine_tune_1.Maximum, (decimal)((param1 - ((double)numericUpDownFrequencyMHz.Value - 0.5)) * 1000.0)));
                     break;
                 case MainCommandType.SetTrim2:
                     // Same as SetTrim1, but against center + 0.5. With center 400.0000 and target
                     // 400.490, the trim is -10.00 kHz.
-                    fine_tune_2.Value = (decimal)((param1 - ((double)numericUpDownFrequencyMHz.Value + 0.5)) * 1000.0);
+                    fine_tune_2.Value = Math.Max(fine_tune_2.Minimum, Math.Min(fine_tune_2.Maximum, (decimal)((param1 - ((double)numericUpDownFrequencyMHz.Value + 0.5)) * 1000.0)));
                     break;
                 case MainCommandType.SetCenterFrequency:
                     break;

@@ -386,7 +386,9 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             int startBin = (int)((trimIn - scan_bw / 2.0 - ((PointPairBase)fftPlotData[0]).X) / scanStep);
             int numBins = (int)(scan_bw / scanStep);
 
-            if (startBin > fftPlotData.Count)
+            // A frame that does not hold the whole scan, such as one labelled before a retune, is
+            // skipped.
+            if (startBin < 0 || startBin + numBins > fftPlotData.Count)
                 return;
 
             double[] scanArray = new double[numBins];

@@ -75,13 +75,11 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             }
             else if(antennaType == "B")
             {
-                // The antenna is switched before the Bias-T check, so an exception here still
-                // leaves input B selected.
-                sdrplay.SetAntennaType(SDRAllenLibrary.SDRplayV3.Antenna.B);
                 if (!sdrplay.BiasTeeEnabled)
                 {
                     throw new Exception("Bias-T not enabled");
                 }                
+                sdrplay.SetAntennaType(SDRAllenLibrary.SDRplayV3.Antenna.B);
             }
             else
             {

@@ -63,11 +63,9 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             }
             else if (antennaType == "B")
             {
-                // The antenna is switched before the bias-tee check, so B stays selected even when
-                // the exception is thrown.
-                sdrplay.SetAntennaType(Antenna.B);
                 if (!sdrplay.BiasTeeEnabled)
                     throw new System.Exception("Bias-T not enabled");                                    
+                sdrplay.SetAntennaType(Antenna.B);
             }
             else
                 throw new System.Exception("Invalid antenna type: " + antennaType);

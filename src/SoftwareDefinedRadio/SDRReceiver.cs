@@ -121,6 +121,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                             {
                                 waveOut.Stop();
                             }
+                            waveOut?.Dispose();
 
                             bwp = new BufferedWaveProvider(new WaveFormat(afskSampleRatePostDecim, 16, 1));
                             waveOut = new WaveOut();
@@ -139,6 +140,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                             {
                                 waveOut.Stop();
                             }
+                            waveOut?.Dispose();
 
                             // This may be required to switch sound devices
                             waveOut = null;

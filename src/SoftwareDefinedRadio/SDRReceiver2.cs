@@ -230,6 +230,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                             {
                                 waveOut.Stop();
                             }
+                            waveOut?.Dispose();
 
                             // A new buffer and player are made every time it is enabled, so the
                             // audio format follows the current post-decimation rate.
@@ -249,6 +250,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                             {
                                 waveOut.Stop();
                             }
+                            waveOut?.Dispose();
 
                             waveOut = null;
                         }

@@ -265,6 +265,27 @@ namespace RadiosondeServer.Tests
 
             // Channel 1's FSK carrier sits 10 to 30 kHz above its nominal frequency.
             Assert.InRange(ui.Do(() => Field<NumericUpDown>("fine_tune_1").Value), 10m, 40m);
+
+            // A carrier found 300 kHz below channel 2's nominal frequency: the trim stops at its limit.
+            ui.Do(() => spectrum.ControlCommand(SDRAllenLibrary.MainCommandType.SetTrim2, 403.2, -1.0, -1.0, -1.0));
+            Assert.Equal(-200m, ui.Do(() => Field<NumericUpDown>("fine_tune_2").Value));
+
+            // Frames labelled before a 0.4 MHz retune either way, eight of them so each channel is
+            // scanned: a scan reaching past either end of a frame is skipped, with no error.
+            foreach (double centre in new[] { 403.4, 402.6 })
+            {
+                ui.Do(() =>
+                {
+                    string status = Field<RichTextBox>("richTextBoxStatus").Text;
+                    for (int frame = 0; frame < 8; frame++)
+                    {
+                        ZedGraph.PointPairList points = new ZedGraph.PointPairList();
+                        for (int i = 0; i < 4096; i++) points.Add(centre - 1 + i / 2048.0, 0);
+                        spectrum.FFTPlotDataAvailable(points, 0, 0, 0);
+                    }
+                    Assert.Equal(status, Field<RichTextBox>("richTextBoxStatus").Text);
+                });
+            }
         }
 
         [Fact]
