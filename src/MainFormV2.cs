@@ -711,12 +711,12 @@ namespace SkySonde_Server
                 PerformanceCounter cpuCounter = new PerformanceCounter("Process", "% Processor Time", Process.GetCurrentProcess().ProcessName);
                 while (!backgroundWorker1.CancellationPending)
                 {
-                    var x = cpuCounter.NextValue();
+                    var cpuUsage = cpuCounter.NextValue();
                     // The counter adds up time across all cores, so it is divided by the core
                     // count. For example, 200 % on 8 cores shows as 25.0 %. The first NextValue
                     // reading is 0.
-                    string megaData = string.Format("Process CPU Usage: {0:0.0} %", x / Environment.ProcessorCount);
-                    ShowStatus(megaData);
+                    string cpuUsageMessage = string.Format("Process CPU Usage: {0:0.0} %", cpuUsage / Environment.ProcessorCount);
+                    ShowStatus(cpuUsageMessage);
                     Thread.Sleep(1000);
                 }
             }

@@ -33,7 +33,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
-            this.backgroundWorkerCPUUsage = new System.ComponentModel.BackgroundWorker();
+            this.backgroundWorkerGainStatus = new System.ComponentModel.BackgroundWorker();
             this.zoomInCheckBox = new System.Windows.Forms.CheckBox();
             this.lbl_AutoTrim1 = new System.Windows.Forms.Label();
             this.lbl_AutoTrim2 = new System.Windows.Forms.Label();
@@ -83,10 +83,10 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             this.toolStripStatusLabel1.Size = new System.Drawing.Size(55, 17);
             this.toolStripStatusLabel1.Text = "SDR Gain";
             // 
-            // backgroundWorkerCPUUsage
+            // backgroundWorkerGainStatus
             // 
-            this.backgroundWorkerCPUUsage.WorkerSupportsCancellation = true;
-            this.backgroundWorkerCPUUsage.DoWork += new System.ComponentModel.DoWorkEventHandler(this.BackgroundWorkerCPUUsage_DoWork);
+            this.backgroundWorkerGainStatus.WorkerSupportsCancellation = true;
+            this.backgroundWorkerGainStatus.DoWork += new System.ComponentModel.DoWorkEventHandler(this.BackgroundWorkerGainStatus_DoWork);
             // 
             // zoomInCheckBox
             // 
@@ -184,7 +184,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
         private ZedGraph.ZedGraphControl zedGraphControlFFT;
         private System.Windows.Forms.Timer timer1;
         private System.Windows.Forms.StatusStrip statusStrip1;
-        private System.ComponentModel.BackgroundWorker backgroundWorkerCPUUsage;
+        private System.ComponentModel.BackgroundWorker backgroundWorkerGainStatus;
         private System.Windows.Forms.CheckBox zoomInCheckBox;
         private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
         private System.Windows.Forms.Label lbl_AutoTrim1;

@@ -127,7 +127,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             zedGraphControlFFT.AxisChange();
             zedGraphControlFFT.Refresh();
 
-            backgroundWorkerCPUUsage.RunWorkerAsync();
+            backgroundWorkerGainStatus.RunWorkerAsync();
         }
 
         public void FFTPlotDataAvailable(ZedGraph.PointPairList fftPlotData, double minPowerDB, double maxPowerDB, double millisecondsPerCycle)
@@ -222,28 +222,28 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                 zedGraphControlFFT.GraphPane.YAxis.Scale.Max = graphYMaxAvg;
 
                 // update the "selection" boxes
-                double bw_800 = ((sig_bw * 1e6) / 2.0);
-                this.selectionBox1.Location.X = Fc1 - (bw_800 / 1e6);
+                double halfBandwidthHz = ((sig_bw * 1e6) / 2.0);
+                this.selectionBox1.Location.X = Fc1 - (halfBandwidthHz / 1e6);
                 // The box Y is its top edge in axis units, so it starts at the axis maximum and
                 // its height covers the whole visible range.
                 this.selectionBox1.Location.Y = zedGraphControlFFT.GraphPane.YAxis.Scale.Max;
-                this.selectionBox1.Location.Width = 2 * (bw_800 / 1e6);
+                this.selectionBox1.Location.Width = 2 * (halfBandwidthHz / 1e6);
                 this.selectionBox1.Location.Height = zedGraphControlFFT.GraphPane.YAxis.Scale.Max - zedGraphControlFFT.GraphPane.YAxis.Scale.Min;
 
-                this.selectionBox2.Location.X = Fc2 - (bw_800 / 1e6);
+                this.selectionBox2.Location.X = Fc2 - (halfBandwidthHz / 1e6);
                 this.selectionBox2.Location.Y = zedGraphControlFFT.GraphPane.YAxis.Scale.Max;
-                this.selectionBox2.Location.Width = 2 * (bw_800 / 1e6);
+                this.selectionBox2.Location.Width = 2 * (halfBandwidthHz / 1e6);
                 this.selectionBox2.Location.Height = zedGraphControlFFT.GraphPane.YAxis.Scale.Max - zedGraphControlFFT.GraphPane.YAxis.Scale.Min;
 
-                this.tuneBox1.Location.X = autoTrim1 - (bw_800 / 1e6);
+                this.tuneBox1.Location.X = autoTrim1 - (halfBandwidthHz / 1e6);
                 this.tuneBox1.Location.Y = zedGraphControlFFT.GraphPane.YAxis.Scale.Max;
-                this.tuneBox1.Location.Width = 2 * (bw_800 / 1e6);
+                this.tuneBox1.Location.Width = 2 * (halfBandwidthHz / 1e6);
                 this.tuneBox1.Location.Height = zedGraphControlFFT.GraphPane.YAxis.Scale.Max - zedGraphControlFFT.GraphPane.YAxis.Scale.Min;
                 // The tune box is hidden only when the detected frequency equals Fc exactly.
                 this.tuneBox1.IsVisible = Fc1 != this.autoTrim1;
-                this.tuneBox2.Location.X = this.autoTrim2 - (bw_800 / 1e6);
+                this.tuneBox2.Location.X = this.autoTrim2 - (halfBandwidthHz / 1e6);
                 this.tuneBox2.Location.Y = zedGraphControlFFT.GraphPane.YAxis.Scale.Max;
-                this.tuneBox2.Location.Width = 2 * (bw_800 / 1e6);
+                this.tuneBox2.Location.Width = 2 * (halfBandwidthHz / 1e6);
                 this.tuneBox2.Location.Height = zedGraphControlFFT.GraphPane.YAxis.Scale.Max - zedGraphControlFFT.GraphPane.YAxis.Scale.Min;
                 this.tuneBox2.IsVisible = Fc2 != this.autoTrim2;
 
@@ -323,7 +323,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
 
         private void SDRFrequencySpectrumDisplayForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            backgroundWorkerCPUUsage.CancelAsync();
+            backgroundWorkerGainStatus.CancelAsync();
         }
 
         private void zoomInCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -353,11 +353,11 @@ namespace SkySonde_Server.SoftwareDefinedRadio
         }
 
 
-        private void BackgroundWorkerCPUUsage_DoWork(object sender, DoWorkEventArgs e)
+        private void BackgroundWorkerGainStatus_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
-                while (!backgroundWorkerCPUUsage.CancellationPending)
+                while (!backgroundWorkerGainStatus.CancellationPending)
                 {
                     // The format string puts a literal '-' before the value, so a gain of 30 shows
                     // as "-30.000".
@@ -382,9 +382,9 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             // evenly spaced and to hold at least two points. Example: with 0.001 MHz bins, the 0.4
             // MHz scan spans 400 bins, a wide 0.06 MHz window is 60 bins, and the 0.0025 MHz step
             // is 2 bins (truncated from 2.5).
-            double scanStep = ((PointPairBase)fftPlotData[1]).X - ((PointPairBase)fftPlotData[0]).X;
-            int startBin = (int)((trimIn - scan_bw / 2.0 - ((PointPairBase)fftPlotData[0]).X) / scanStep);
-            int numBins = (int)(scan_bw / scanStep);
+            double binWidthMHz = ((PointPairBase)fftPlotData[1]).X - ((PointPairBase)fftPlotData[0]).X;
+            int startBin = (int)((trimIn - scan_bw / 2.0 - ((PointPairBase)fftPlotData[0]).X) / binWidthMHz);
+            int numBins = (int)(scan_bw / binWidthMHz);
 
             // A frame that does not hold the whole scan, such as one labelled before a retune, is
             // skipped.
@@ -392,8 +392,8 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                 return;
 
             double[] scanArray = new double[numBins];
-            int bw_800 = (int)(sig_bw / scanStep);
-            int dBins = (int)(scan_step / scanStep);
+            int windowBins = (int)(sig_bw / binWidthMHz);
+            int dBins = (int)(scan_step / binWidthMHz);
 
             for (int i = 0; i < numBins; i++)
             {
@@ -402,24 +402,23 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             double vmax = scanArray.Max();
             double vmed = MathNet.Numerics.Statistics.Statistics.Median(scanArray);
 
-            // SNR holds the best window's mean level in dB, not a ratio; it is compared against
-            // the median noise floor below.
-            double SNR = -200.0;
+            // The best window's mean level in dB is compared against the median noise floor below.
+            double bestLevel = -200.0;
             int bestBin = 0;
-            // Slides a window of bw_800 bins across the scan in steps of dBins, keeping the window
-            // with the highest mean level. bestBin is that window's centre, as an index into the
-            // full plot list.
-            for (int i = 0; i < (scanArray.Length - bw_800); i += dBins)
+            // Slides a window of windowBins bins across the scan in steps of dBins, keeping the
+            // window with the highest mean level. bestBin is that window's centre, as an index into
+            // the full plot list.
+            for (int i = 0; i < (scanArray.Length - windowBins); i += dBins)
             {
                 double sum = 0;
-                for (int j = 0; j < bw_800; j++)
+                for (int j = 0; j < windowBins; j++)
                     sum += scanArray[j + i];
 
-                double signal = (double)(sum / (float)bw_800);
-                if(signal > SNR)
+                double signal = (double)(sum / (float)windowBins);
+                if(signal > bestLevel)
                 {
-                    SNR = signal;
-                    bestBin = startBin + i + bw_800 / 2;
+                    bestLevel = signal;
+                    bestBin = startBin + i + windowBins / 2;
                 }
             }
 
@@ -429,16 +428,16 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                 // median; otherwise the current frequency is pushed, pulling the average back
                 // toward it. Channel 1 is averaged over the last 10 results. The float cast rounds
                 // near 402 MHz to about 3e-5 MHz (about 30 Hz).
-                autoTrimAvg1.Push((float)((Math.Abs(SNR - vmed) > DB_SNR) ? ((PointPairBase)fftPlotData[bestBin]).X : trimIn));
+                autoTrimAvg1.Push((float)((Math.Abs(bestLevel - vmed) > DB_SNR) ? ((PointPairBase)fftPlotData[bestBin]).X : trimIn));
                 autoTrim1 = autoTrimAvg1.ComputeAverage();
-                this.autoLevel1 = SNR;
+                this.autoLevel1 = bestLevel;
                 this.noiseLevel1 = vmed;
             }
             else
             {
                 // Channel 2 takes each result directly, with no moving average.
-                autoTrim2 = (Math.Abs(SNR - vmed) > DB_SNR) ? ((PointPairBase)fftPlotData[bestBin]).X : trimIn;
-                this.autoLevel2 = SNR;
+                autoTrim2 = (Math.Abs(bestLevel - vmed) > DB_SNR) ? ((PointPairBase)fftPlotData[bestBin]).X : trimIn;
+                this.autoLevel2 = bestLevel;
                 this.noiseLevel2 = vmed;
             }
         }

@@ -220,8 +220,8 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             averageWindowBFSK = new ExtraCalculations.MovingAverageFastFloatWithDoubleAccum(bfskSamplesPerSymbol);
 
             // Software UART for decoding data from the demodulated BFSK signal
-            int symsPerBitPostDecimBFSK = (int)Math.Round(bfskSampleRatePostDecim / bfskSymbolRate, 0);
-            softwareUARTiMet54 = new SkySonde_Server.AudioModem.SoftwareUART(symsPerBitPostDecimBFSK);
+            int bfskSamplesPerSymbolPostDecim = (int)Math.Round(bfskSampleRatePostDecim / bfskSymbolRate, 0);
+            softwareUARTiMet54 = new SkySonde_Server.AudioModem.SoftwareUART(bfskSamplesPerSymbolPostDecim);
         }
 
         /// <summary>
@@ -337,26 +337,26 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             {
                 case RadiosondeFilterSetEnum.IMET_1_4_FILTERS:
                     {
-                        SDRFilterInformation sdr = new SDRFilterInformation();
+                        SDRFilterInformation filterInfo = new SDRFilterInformation();
                         // 70 is even and becomes 71 taps in UpdateFilters.
-                        sdr.PreDiscrimNumCoeffs = 70;
-                        sdr.PreDiscrimFc = 38153d; 
-                        sdr.PreDiscrimWindow = DummySDRReceiver.GetWindowFromInteger(5);
+                        filterInfo.PreDiscrimNumCoeffs = 70;
+                        filterInfo.PreDiscrimFc = 38153d; 
+                        filterInfo.PreDiscrimWindow = DummySDRReceiver.GetWindowFromInteger(5);
 
-                        sdr.PostDiscrimNumCoeffs = 101;
-                        sdr.PostDiscrimFc = 15000;
-                        sdr.PostDiscrimWindow = DummySDRReceiver.GetWindowFromInteger(2);
+                        filterInfo.PostDiscrimNumCoeffs = 101;
+                        filterInfo.PostDiscrimFc = 15000;
+                        filterInfo.PostDiscrimWindow = DummySDRReceiver.GetWindowFromInteger(2);
 
-                        sdr.MarkSpaceNumCoeffs = 151;
-                        sdr.MarkFc1 = 1023d;
-                        sdr.MarkFc2 = 2138;
+                        filterInfo.MarkSpaceNumCoeffs = 151;
+                        filterInfo.MarkFc1 = 1023d;
+                        filterInfo.MarkFc2 = 2138;
 
-                        sdr.SpaceFc1 = 1200d;
-                        sdr.SpaceFc2 = 2372d;
+                        filterInfo.SpaceFc1 = 1200d;
+                        filterInfo.SpaceFc2 = 2372d;
 
-                        sdr.MarkSpaceWindow = DummySDRReceiver.GetWindowFromInteger(8);
+                        filterInfo.MarkSpaceWindow = DummySDRReceiver.GetWindowFromInteger(8);
 
-                        UpdateFilters(sdr);
+                        UpdateFilters(filterInfo);
 
                         ReportStatus?.Invoke("Set iMet-1/4 SDR filters");
                     }
@@ -365,26 +365,26 @@ namespace SkySonde_Server.SoftwareDefinedRadio
 
                 case RadiosondeFilterSetEnum.IMET_54_FILTERS:
                     {
-                        SDRFilterInformation sdr = new SDRFilterInformation();
-                        sdr.PreDiscrimNumCoeffs = 31;
-                        sdr.PreDiscrimFc = 25000;
-                        sdr.PreDiscrimWindow = DummySDRReceiver.GetWindowFromInteger(1);
+                        SDRFilterInformation filterInfo = new SDRFilterInformation();
+                        filterInfo.PreDiscrimNumCoeffs = 31;
+                        filterInfo.PreDiscrimFc = 25000;
+                        filterInfo.PreDiscrimWindow = DummySDRReceiver.GetWindowFromInteger(1);
 
                         // 68 becomes 69 taps.
-                        sdr.PostDiscrimNumCoeffs = 68;
-                        sdr.PostDiscrimFc = 11433;
-                        sdr.PostDiscrimWindow = DummySDRReceiver.GetWindowFromInteger(1);
+                        filterInfo.PostDiscrimNumCoeffs = 68;
+                        filterInfo.PostDiscrimFc = 11433;
+                        filterInfo.PostDiscrimWindow = DummySDRReceiver.GetWindowFromInteger(1);
 
-                        sdr.MarkSpaceNumCoeffs = 151;
-                        sdr.MarkFc1 = 1023d;
-                        sdr.MarkFc2 = 2138;
+                        filterInfo.MarkSpaceNumCoeffs = 151;
+                        filterInfo.MarkFc1 = 1023d;
+                        filterInfo.MarkFc2 = 2138;
 
-                        sdr.SpaceFc1 = 1200d;
-                        sdr.SpaceFc2 = 2372d;
+                        filterInfo.SpaceFc1 = 1200d;
+                        filterInfo.SpaceFc2 = 2372d;
 
-                        sdr.MarkSpaceWindow = DummySDRReceiver.GetWindowFromInteger(8);
+                        filterInfo.MarkSpaceWindow = DummySDRReceiver.GetWindowFromInteger(8);
 
-                        UpdateFilters(sdr);
+                        UpdateFilters(filterInfo);
 
                         ReportStatus?.Invoke("Set iMet-54 SDR filters");
                     }

@@ -125,20 +125,20 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             double Afsk1200Baud = 1200;
             // 31250 / 1200 ≈ 26.04, rounded to 26 decimated samples per symbol. The same length is
             // used for both moving averages.
-            int bitsPerAFSKSymbol = (int)System.Math.Round((afskSampleRatePostDecim / Afsk1200Baud), 0);
-            softwareUARTiMet1 = new SoftwareUART(bitsPerAFSKSymbol);
-            averageWindow1200 = new ExtraCalculations.MovingAverageFastFloatWithDoubleAccum(bitsPerAFSKSymbol);
-            averageWindow2200 = new ExtraCalculations.MovingAverageFastFloatWithDoubleAccum(bitsPerAFSKSymbol);
+            int afskSamplesPerSymbol = (int)System.Math.Round((afskSampleRatePostDecim / Afsk1200Baud), 0);
+            softwareUARTiMet1 = new SoftwareUART(afskSamplesPerSymbol);
+            averageWindow1200 = new ExtraCalculations.MovingAverageFastFloatWithDoubleAccum(afskSamplesPerSymbol);
+            averageWindow2200 = new ExtraCalculations.MovingAverageFastFloatWithDoubleAccum(afskSamplesPerSymbol);
 
             // For iMet-54 SDR
             double Bfsk4800Baud = 4800;
             // This window runs at the full 500 kHz rate: 500000 / 4800 ≈ 104.17, rounded to 104
             // samples.
-            int bitsPerBFSKSample = (int)System.Math.Round((ExpectedSampleRate / Bfsk4800Baud), 0);
-            averageWindowBFSK = new ExtraCalculations.MovingAverageFastFloatWithDoubleAccum(bitsPerBFSKSample);
+            int bfskSamplesPerSymbol = (int)System.Math.Round((ExpectedSampleRate / Bfsk4800Baud), 0);
+            averageWindowBFSK = new ExtraCalculations.MovingAverageFastFloatWithDoubleAccum(bfskSamplesPerSymbol);
             // 62500 / 4800 ≈ 13.02, rounded to 13 decimated samples per symbol.
-            int bitsPerBFSKSymbol = (int)System.Math.Round((bfskSampleRatePostDecim / Bfsk4800Baud), 0);
-            softwareUARTiMet54 = new SoftwareUART(bitsPerBFSKSymbol);
+            int bfskSamplesPerSymbolPostDecim = (int)System.Math.Round((bfskSampleRatePostDecim / Bfsk4800Baud), 0);
+            softwareUARTiMet54 = new SoftwareUART(bfskSamplesPerSymbolPostDecim);
         }
 
         /// <summary>
@@ -306,10 +306,10 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                 if (decimCountBFSK++ % 8 == 0)
                 {
                     float avg = averageWindowBFSK.ComputeAverage();
-                    byte bb = (avg < 0) ? (byte)0 : (byte)1; // Convert to a slicer output:  mark is positive, space is negative
-                    byte bb2 = 0;
-                    if (softwareUARTiMet54.AddDemodSample(bb, ref bb2))
-                    { ByteReceivedBFSK?.Invoke(bb2, rxIdx); }  // Send the byte to interested parties
+                    byte bitEst = (avg < 0) ? (byte)0 : (byte)1; // Convert to a slicer output:  mark is positive, space is negative
+                    byte data = 0;
+                    if (softwareUARTiMet54.AddDemodSample(bitEst, ref data))
+                    { ByteReceivedBFSK?.Invoke(data, rxIdx); }  // Send the byte to interested parties
                     // Only decimation instants return the discriminator value; every other sample
                     // falls through and returns 0.
                     return discrimAngleAllanFast;
@@ -335,11 +335,11 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                     float avg2200 = averageWindow2200.ComputeAverage();
 
                     // A tie goes to space, 0.
-                    int bb = (avg1200 > avg2200) ? 1 : 0; // Convert to a slicer output:  mark is "one", space is "zero"
+                    int bitEst = (avg1200 > avg2200) ? 1 : 0; // Convert to a slicer output:  mark is "one", space is "zero"
 
-                    byte bb2 = 0;
-                    if (softwareUARTiMet1.AddDemodSample((byte)bb, ref bb2))
-                    { ByteReceivedAFSK?.Invoke(bb2, rxIdx); }  // Send the byte to interested parties
+                    byte data = 0;
+                    if (softwareUARTiMet1.AddDemodSample((byte)bitEst, ref data))
+                    { ByteReceivedAFSK?.Invoke(data, rxIdx); }  // Send the byte to interested parties
                     return discrimAngleAllanFast;
                 }
             }

@@ -17,14 +17,14 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             double[] output = new double[numSamples];
 
             double samplePeriod = 1 / (double)sampleRate;
-            double sampleIndex = 0;
+            double sampleTime = 0;
             for (int i = 0; i < numSamples; i++)
             {
                 // The time is built up by repeated addition, so rounding error grows over long
                 // outputs.
-                double sinewave = Math.Sin(2 * Math.PI * frequencyHz * sampleIndex + phaseOffsetRad);
+                double sinewave = Math.Sin(2 * Math.PI * frequencyHz * sampleTime + phaseOffsetRad);
                 output[i] = sinewave * amplitude;
-                sampleIndex += samplePeriod;
+                sampleTime += samplePeriod;
             }
             return output;
         }
@@ -37,13 +37,13 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             double[] output = new double[numSamples];
 
             double samplePeriod = 1 / (double)sampleRate;
-            double sampleIndex = 0;
+            double sampleTime = 0;
 
             for (int i = 0; i < numSamples; i++)
             {
-                double cosinewave = Math.Cos(2 * Math.PI * frequencyHz * sampleIndex + phaseOffsetRad);
+                double cosinewave = Math.Cos(2 * Math.PI * frequencyHz * sampleTime + phaseOffsetRad);
                 output[i] = cosinewave * amplitude;
-                sampleIndex += samplePeriod;
+                sampleTime += samplePeriod;
             }
             return output;
         }
@@ -59,12 +59,12 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             float[] output = new float[numSamples];
 
             double samplePeriod = 1 / (double)sampleRate;
-            double sampleIndex = 0;
+            double sampleTime = 0;
             for (int i = 0; i < numSamples; i++)
             {
-                double sinewave = Math.Sin(2 * Math.PI * frequencyHz * sampleIndex + phaseOffsetRad);
+                double sinewave = Math.Sin(2 * Math.PI * frequencyHz * sampleTime + phaseOffsetRad);
                 output[i] = (float)(sinewave * amplitude);
-                sampleIndex += samplePeriod;
+                sampleTime += samplePeriod;
             }
             return output;
         }
@@ -77,13 +77,13 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             float[] output = new float[numSamples];
 
             double samplePeriod = 1 / (double)sampleRate;
-            double sampleIndex = 0;
+            double sampleTime = 0;
 
             for (int i = 0; i < numSamples; i++)
             {
-                double cosinewave = Math.Cos(2 * Math.PI * frequencyHz * sampleIndex + phaseOffsetRad);
+                double cosinewave = Math.Cos(2 * Math.PI * frequencyHz * sampleTime + phaseOffsetRad);
                 output[i] = (float)(cosinewave * amplitude);
-                sampleIndex += samplePeriod;
+                sampleTime += samplePeriod;
             }
             return output;
         }
