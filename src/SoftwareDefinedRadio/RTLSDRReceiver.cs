@@ -34,8 +34,8 @@ namespace SkySonde_Server.SoftwareDefinedRadio
 
             for (uint i = 0; i < length; i++)
             {
-                sampleI = (float)(*(buffI + i));
-                sampleQ = (float)(*(buffQ + i));
+                sampleI = *(buffI + i);
+                sampleQ = *(buffQ + i);
 
                 // Lowpass filter to discard unwanted frequencies
                 sampleI = receiverSideDecimFilterI.Process(sampleI);

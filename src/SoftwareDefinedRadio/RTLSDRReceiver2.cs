@@ -14,7 +14,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
         {
             for (uint i = 0; i < length; i++)
             {
-                ProcessSample((float)(*(buffI + i)), (float)(*(buffQ + i)));
+                ProcessSample(*(buffI + i), *(buffQ + i));
             }
         }
 

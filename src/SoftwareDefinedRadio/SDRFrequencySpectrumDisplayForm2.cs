@@ -259,18 +259,17 @@ namespace SkySonde_Server.SoftwareDefinedRadio
         public void SetCarrierFrequencyMHz(double Fc, bool updateZoom = false)
         {
             this.carrierFrequencyMHz = Fc;
-            double centerFreq = this.carrierFrequencyMHz;
             if (fftZoomIn)
             {
                 // Zoomed view shows ± sampleRate/32. Example: 2e6 Hz gives ± 0.0625 MHz, against ±
                 // 1 MHz unzoomed.
-                zedGraphControlFFT.GraphPane.XAxis.Scale.Min = centerFreq - sampleRate / 32.0 / 1e6;
-                zedGraphControlFFT.GraphPane.XAxis.Scale.Max = centerFreq + sampleRate / 32.0 / 1e6;
+                zedGraphControlFFT.GraphPane.XAxis.Scale.Min = carrierFrequencyMHz - sampleRate / 32.0 / 1e6;
+                zedGraphControlFFT.GraphPane.XAxis.Scale.Max = carrierFrequencyMHz + sampleRate / 32.0 / 1e6;
             }
             else
             {
-                zedGraphControlFFT.GraphPane.XAxis.Scale.Min = centerFreq - sampleRate / 2.0 / 1e6;
-                zedGraphControlFFT.GraphPane.XAxis.Scale.Max = centerFreq + sampleRate / 2.0 / 1e6;
+                zedGraphControlFFT.GraphPane.XAxis.Scale.Min = carrierFrequencyMHz - sampleRate / 2.0 / 1e6;
+                zedGraphControlFFT.GraphPane.XAxis.Scale.Max = carrierFrequencyMHz + sampleRate / 2.0 / 1e6;
             }
             zedGraphControlFFT.AxisChange();
             zedGraphControlFFT.Refresh();
@@ -361,9 +360,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                 {
                     // The format string puts a literal '-' before the value, so a gain of 30 shows
                     // as "-30.000".
-                    string temp = string.Format("SDR Total Gain: {0:-0.000} db", this.sdrGain);
-
-                    ShowStatus(temp);
+                    ShowStatus(string.Format("SDR Total Gain: {0:-0.000} db", this.sdrGain));
 
                     // Cancellation is checked once per loop, so closing the form can take up to a
                     // second to stop this worker.
@@ -382,8 +379,8 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             // evenly spaced and to hold at least two points. Example: with 0.001 MHz bins, the 0.4
             // MHz scan spans 400 bins, a wide 0.06 MHz window is 60 bins, and the 0.0025 MHz step
             // is 2 bins (truncated from 2.5).
-            double binWidthMHz = ((PointPairBase)fftPlotData[1]).X - ((PointPairBase)fftPlotData[0]).X;
-            int startBin = (int)((trimIn - scan_bw / 2.0 - ((PointPairBase)fftPlotData[0]).X) / binWidthMHz);
+            double binWidthMHz = fftPlotData[1].X - fftPlotData[0].X;
+            int startBin = (int)((trimIn - scan_bw / 2.0 - fftPlotData[0].X) / binWidthMHz);
             int numBins = (int)(scan_bw / binWidthMHz);
 
             // A frame that does not hold the whole scan, such as one labelled before a retune, is
@@ -414,7 +411,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                 for (int j = 0; j < windowBins; j++)
                     sum += scanArray[j + i];
 
-                double signal = (double)(sum / (float)windowBins);
+                double signal = sum / windowBins;
                 if(signal > bestLevel)
                 {
                     bestLevel = signal;
@@ -428,7 +425,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
                 // median; otherwise the current frequency is pushed, pulling the average back
                 // toward it. Channel 1 is averaged over the last 10 results. The float cast rounds
                 // near 402 MHz to about 3e-5 MHz (about 30 Hz).
-                autoTrimAvg1.Push((float)((Math.Abs(bestLevel - vmed) > DB_SNR) ? ((PointPairBase)fftPlotData[bestBin]).X : trimIn));
+                autoTrimAvg1.Push((float)((Math.Abs(bestLevel - vmed) > DB_SNR) ? fftPlotData[bestBin].X : trimIn));
                 autoTrim1 = autoTrimAvg1.ComputeAverage();
                 this.autoLevel1 = bestLevel;
                 this.noiseLevel1 = vmed;
@@ -436,7 +433,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             else
             {
                 // Channel 2 takes each result directly, with no moving average.
-                autoTrim2 = (Math.Abs(bestLevel - vmed) > DB_SNR) ? ((PointPairBase)fftPlotData[bestBin]).X : trimIn;
+                autoTrim2 = (Math.Abs(bestLevel - vmed) > DB_SNR) ? fftPlotData[bestBin].X : trimIn;
                 this.autoLevel2 = bestLevel;
                 this.noiseLevel2 = vmed;
             }

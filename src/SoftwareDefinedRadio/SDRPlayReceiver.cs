@@ -19,8 +19,8 @@ namespace SkySonde_Server.SoftwareDefinedRadio
         {           
             for (UInt32 i = 0; i < length; ++i)
             {
-                float I = (float)*(buffI + i);
-                float Q = (float)*(buffQ + i);
+                float I = *(buffI + i);
+                float Q = *(buffQ + i);
                 ProcessSample(I, Q);
             }
         }
@@ -93,7 +93,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             {
                 // Valid range is 0.01 to 2000 MHz inclusive; an out-of-range value is reported,
                 // never thrown to the caller.
-                if (frequencyMHz < (double)0.01 || frequencyMHz > (double)2000)
+                if (frequencyMHz < 0.01 || frequencyMHz > 2000)
                 {
                     throw new Exception("Out of range frequency value for SDRplay");
                 }

@@ -26,8 +26,8 @@ namespace SkySonde_Server.SoftwareDefinedRadio
 
             for (uint i = 0; i < length; i++)
             {
-                sampleI = (float)(*(buffI + i));
-                sampleQ = (float)(*(buffQ + i));
+                sampleI = *(buffI + i);
+                sampleQ = *(buffQ + i);
 
                 // Call base class which passes samples to concrete class for processing to decode Radiosonde messages              
                 ProcessSample(sampleI, sampleQ);

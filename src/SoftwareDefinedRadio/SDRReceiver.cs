@@ -205,7 +205,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             // Manchester decoder samples per symbol
             double afskSymbolRate = 1200;
             // 125000 / 1200 rounds to 104 samples per symbol.
-            int afskSamplesPerSymbol = (int)Math.Round((double)afskSampleRatePostDecim / afskSymbolRate, 0);
+            int afskSamplesPerSymbol = (int)Math.Round(afskSampleRatePostDecim / afskSymbolRate, 0);
             softwareUARTiMet1 = new SkySonde_Server.AudioModem.SoftwareUART(afskSamplesPerSymbol);
 
             // Moving average windows for AFSK
@@ -216,7 +216,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             double bfskSymbolRate = 4800;
             // This window is pushed at the full input rate, so it uses 2 MHz: 2000000 / 4800
             // rounds to 417 samples.
-            int bfskSamplesPerSymbol = (int)Math.Round((double)ExpectedSampleRate / bfskSymbolRate, 0);
+            int bfskSamplesPerSymbol = (int)Math.Round(ExpectedSampleRate / bfskSymbolRate, 0);
             averageWindowBFSK = new ExtraCalculations.MovingAverageFastFloatWithDoubleAccum(bfskSamplesPerSymbol);
 
             // Software UART for decoding data from the demodulated BFSK signal

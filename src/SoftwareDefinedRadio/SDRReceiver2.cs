@@ -141,8 +141,8 @@ namespace SkySonde_Server.SoftwareDefinedRadio
 
                 // Sample rate is cast to int; tables are generated for one second's worth at the
                 // given trim frequency.
-                TrimSinLUT[idx] = SinewaveGenerator.GenerateSinewaveDouble((int)SampleRate, (double)trim_Khz[idx] * 1000, (double)a, 0, 1);
-                TrimCosLUT[idx] = SinewaveGenerator.GenerateCosinewaveDouble((int)SampleRate, (double)trim_Khz[idx] * 1000, (double)a, 0, 1);
+                TrimSinLUT[idx] = SinewaveGenerator.GenerateSinewaveDouble((int)SampleRate, trim_Khz[idx] * 1000, a, 0, 1);
+                TrimCosLUT[idx] = SinewaveGenerator.GenerateCosinewaveDouble((int)SampleRate, trim_Khz[idx] * 1000, a, 0, 1);
             }
 
         }
