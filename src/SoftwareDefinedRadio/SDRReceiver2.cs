@@ -327,7 +327,7 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             // Integer division: at 2 MHz this gives 4, so decimCount runs 0..3 and each IQ
             // processor gets one sample in four, 500 kHz each. A rate under 500 kHz gives 0 and
             // makes the modulo in ProcessSample divide by zero.
-            decimFactor = (int)(SDR.FinalSamplingRateHz / 500000);
+            decimFactor = (int)(SDR.FinalSamplingRateHz / SDR_IQ_Processor.ExpectedSampleRate);
 
             afskSampleRatePostDecim = 31250;
 

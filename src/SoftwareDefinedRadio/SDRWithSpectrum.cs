@@ -59,16 +59,16 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             sdrReceiver.AudioOutput = false;
 
             // Make sure the SDR receiver is happy with its parameters and states any changes it made back here:
-            if (sdrReceiver.FinalSamplingRateHz != 2e6)
+            if (sdrReceiver.FinalSamplingRateHz != SDRReceiver.ExpectedSampleRate)
             {
                 // Downstream processing expects exactly 2 MHz, so any other rate stops
                 // construction here.
                 throw new Exception(string.Format("SDR receiver sample rate ({0:0.} Hz) not matching expected sample rate ({1:0.} Hz).  Packet processing may not work.  ",
-                sdrReceiver.FinalSamplingRateHz, 2000000));
+                sdrReceiver.FinalSamplingRateHz, SDRReceiver.ExpectedSampleRate));
             }
 
             // The antenna setting is passed in so the form can show the current selection.
-            spectrum = new SDRFrequencySpectrumDisplayForm(sdrReceiver.FinalCenterFrequencyMHz, 2e6, sdrReceiver.SDRName, false, SkySonde_Server.Properties.Settings.Default.sdrplayAntenna);
+            spectrum = new SDRFrequencySpectrumDisplayForm(sdrReceiver.FinalCenterFrequencyMHz, SDRReceiver.ExpectedSampleRate, sdrReceiver.SDRName, false, SkySonde_Server.Properties.Settings.Default.sdrplayAntenna);
             // The form calls back into this class for user changes, so these handlers must be set
             // before the form is shown in Start.
             spectrum.FrequencyChanged = FrequencyChanged;

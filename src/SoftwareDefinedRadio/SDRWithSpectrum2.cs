@@ -72,17 +72,17 @@ namespace SkySonde_Server.SoftwareDefinedRadio
             sdrReceiver.AudioOutput = false;
 
             // Make sure the SDR receiver is happy with its parameters and states any changes it made back here:
-            if (sdrReceiver.FinalSamplingRateHz != 2e6)
+            if (sdrReceiver.FinalSamplingRateHz != SDRReceiver2.ExpectedSampleRate)
             {
                 // Processing downstream is built for exactly 2 MHz, so any other rate the receiver
                 // settles on stops construction here rather than decoding wrongly.
                 throw new Exception(string.Format("SDR receiver sample rate ({0:0.} Hz) not matching expected sample rate ({1:0.} Hz).  Packet processing may not work.  ",
-                sdrReceiver.FinalSamplingRateHz, 2000000));
+                sdrReceiver.FinalSamplingRateHz, SDRReceiver2.ExpectedSampleRate));
             }
 
             // The display starts 1 MHz wide, 0.5 MHz either side of the centre the receiver
             // actually chose. For example, a 403.0 MHz centre shows 402.5 to 403.5 MHz.
-            spectrum = new SDRFrequencySpectrumDisplayForm2(sdrReceiver.FinalCenterFrequencyMHz, 2e6, sdrReceiver.SDRName,
+            spectrum = new SDRFrequencySpectrumDisplayForm2(sdrReceiver.FinalCenterFrequencyMHz, SDRReceiver2.ExpectedSampleRate, sdrReceiver.SDRName,
                 sdrReceiver.FinalCenterFrequencyMHz - 0.5, sdrReceiver.FinalCenterFrequencyMHz + 0.5, controlCommandCallback);
         }
 
