@@ -715,8 +715,7 @@ namespace SkySonde_Server
                     // The counter adds up time across all cores, so it is divided by the core
                     // count. For example, 200 % on 8 cores shows as 25.0 %. The first NextValue
                     // reading is 0.
-                    string cpuUsageMessage = string.Format("Process CPU Usage: {0:0.0} %", cpuUsage / Environment.ProcessorCount);
-                    ShowStatus(cpuUsageMessage);
+                    ShowStatus(string.Format("Process CPU Usage: {0:0.0} %", cpuUsage / Environment.ProcessorCount));
                     Thread.Sleep(1000);
                 }
             }
